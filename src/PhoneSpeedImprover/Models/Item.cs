@@ -1,0 +1,8 @@
+namespace PhoneSpeedImprover.Models
+{
+    public class Item
+    {
+        public string Id { get; set; }
+        public string Text { get; set; }
+    }
+}

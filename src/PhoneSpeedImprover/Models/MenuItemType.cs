@@ -1,0 +1,9 @@
+namespace PhoneSpeedImprover.Models
+{
+    public enum MenuItemType
+    {
+        Home,
+        AdditionalTips,
+        AboutApp
+    }
+}
