@@ -10,7 +10,6 @@ namespace Xamarin.Forms.Xaml
 {
     public enum XamlCompilationOptions
     {
-        Skip = 1,
         Compile = 2
     }
 
