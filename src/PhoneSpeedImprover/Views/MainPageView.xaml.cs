@@ -89,10 +89,10 @@ namespace PhoneSpeedImprover.Views
         {
             try
             {
-                bool intrestial = await DisplayAlert(Strings.AlertTitle, Strings.AboutAppLine1, Strings.Share, Strings.Later);
+                bool share = await DisplayAlert(Strings.AlertTitle, Strings.AboutAppLine1, Strings.Share, Strings.Later);
 
                 // Asking for share
-                if (intrestial)
+                if (share)
                 {
                     ShareBtn_Clicked(this, null);
                     return;
